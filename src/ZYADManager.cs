@@ -32,7 +32,7 @@ public class ZYADManager : MonoBehaviour {
 
 		RequestBanner ();
 		RequestInterstitial ();
-
+		_IsInited = true;
 
 	}
 

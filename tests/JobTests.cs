@@ -59,7 +59,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void InitWithoutNetworkRequestsNothing() {
+	public void InitRequestsAdsOnlyWithNetwork() {
 		ZYADManager ads = new GameObject().AddComponent<ZYADManager>();
 		Application.internetReachability = NetworkReachability.NotReachable;
 		ads.Init();
@@ -67,6 +67,9 @@ public class JobTests {
 		Assert.Equal(2, Count("Not Reachable"));
 		Assert.Equal(0, Count("requested"));
 		Assert.False(ads.IsInited);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		ads.Init();
+		Assert.True(ads.IsInited);
 	}
 
 	[Fact]
