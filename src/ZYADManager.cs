@@ -97,6 +97,7 @@ public class ZYADManager : MonoBehaviour {
 		}
 		if(interstitial.IsLoaded())
 		{
+			isLeaveAppFromAd = true;
 			interstitial.Show();
 		}
 		// A fresh ad is requested after every call, whether or not one was shown.

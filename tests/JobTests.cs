@@ -92,16 +92,22 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void ReturnShowsNoInterstitialAfterCrossPromotion() {
+	public void ReturnShowsNoInterstitialAfterOurAdOrCrossPromotion() {
 		ZYADManager.instance.Init();
+		ZYADManager.instance.ShowInterstitial();
 		Engine.Focus(false);
+		Engine.Focus(true);
+		Engine.Run(0.2f);
 		ZyManager.fromCpLeaveApp = true;
 		Engine.Focus(true);
 		Engine.Run(0.2f);
-		Assert.Equal(0, Count("shown"));
+		Assert.Equal(1, Count("shown"));
+		ZYADManager.instance.ShowInterstitial();
+		ZyManager.fromCpLeaveApp = true;
+		Engine.Focus(true);
 		Engine.Focus(true);
 		Engine.Run(0.2f);
-		Assert.Equal(1, Count("shown"));
+		Assert.Equal(3, Count("shown"));
 	}
 
 	[Fact]
