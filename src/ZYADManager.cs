@@ -95,6 +95,10 @@ public class ZYADManager : MonoBehaviour {
 			Debug.Log ("Not Reachable");
 			return;
 		}
+		if (interstitial == null) {
+			RequestInterstitial ();
+			return;
+		}
 		if(interstitial.IsLoaded())
 		{
 			isLeaveAppFromAd = true;

@@ -1,5 +1,4 @@
-// Stand-in for the Google Mobile Ads plug-in: no ad network, so ads load at once, and a shown
-// interstitial, with nobody to look at it, closes at once.
+// Stand-in for the Google Mobile Ads plug-in: no ad network, so ads load, and shown ones close, at once.
 using System;
 using UnityEngine;
 

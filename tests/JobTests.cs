@@ -68,6 +68,7 @@ public class JobTests {
 		Assert.Equal(0, Count("requested"));
 		Assert.False(ads.IsInited);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		ads.ShowInterstitial();
 		ads.Init();
 		Assert.True(ads.IsInited);
 	}
