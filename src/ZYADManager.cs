@@ -6,7 +6,7 @@ public class ZYADManager : MonoBehaviour {
 	private bool _IsInited = false;//is ad inited
 	private static ZYADManager _instance = null; //ad object
 
-	private GoogleMobileAds.Api.InterstitialAd interstitial;
+	private InterstitialAd interstitial;
 	#region public method
 	//ad manager singleton
 	public static ZYADManager instance
