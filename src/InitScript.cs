@@ -8,7 +8,7 @@ public class InitScript : MonoBehaviour
     public Text textLoading;
     private string loadingText = "Loading...";
 
-    private float lastDeltaTime;
+    private float lastZoomTime;
 
     //计算loading文字缩放计数
     private int zoomTextIndex = 0;
@@ -31,7 +31,7 @@ public class InitScript : MonoBehaviour
     void Update()
     {
         //Loading文字跳动缩放
-        if (lastDeltaTime + 0.1 < Time.realtimeSinceStartup)
+        if (lastZoomTime + 0.1 < Time.realtimeSinceStartup)
         {
             string[] texts = loadingText.Select(p => p.ToString()).ToArray();
             // Only this character gets the size tag, which renders only if rich text is enabled on
@@ -41,7 +41,7 @@ public class InitScript : MonoBehaviour
             textLoading.text = string.Join(string.Empty, texts);
 
             // Real time ignores Time.timeScale, so steps stay 0.1 s apart.
-            lastDeltaTime = Time.realtimeSinceStartup;
+            lastZoomTime = Time.realtimeSinceStartup;
 
             // Wraps after the last character, so the index cycles 0..9 over the 10 characters.
             zoomTextIndex = zoomTextIndex + 1 < loadingText.Length ? zoomTextIndex + 1 : 0;
